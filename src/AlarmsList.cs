@@ -133,28 +133,28 @@ namespace PocketAlarm
 			// m_button_add
 			// 
 			this.m_button_add.Location = new System.Drawing.Point(70, 270);
-			this.m_button_add.Size = new System.Drawing.Size(53, 21);
+			this.m_button_add.Size = new System.Drawing.Size(53, 22);
 			this.m_button_add.Text = "Add";
 			this.m_button_add.Click += new System.EventHandler(this.OnAddClick);
 			// 
 			// m_button_edit
 			// 
 			this.m_button_edit.Location = new System.Drawing.Point(125, 270);
-			this.m_button_edit.Size = new System.Drawing.Size(53, 21);
+			this.m_button_edit.Size = new System.Drawing.Size(53, 22);
 			this.m_button_edit.Text = "Edit";
 			this.m_button_edit.Click += new System.EventHandler(this.OnEditClick);
 			// 
 			// m_button_delete
 			// 
 			this.m_button_delete.Location = new System.Drawing.Point(180, 270);
-			this.m_button_delete.Size = new System.Drawing.Size(53, 21);
+			this.m_button_delete.Size = new System.Drawing.Size(53, 22);
 			this.m_button_delete.Text = "Delete";
 			this.m_button_delete.Click += new System.EventHandler(this.OnDeleteClick);
 			// 
 			// m_button_close
 			// 
 			this.m_button_close.Location = new System.Drawing.Point(15, 270);
-			this.m_button_close.Size = new System.Drawing.Size(53, 21);
+			this.m_button_close.Size = new System.Drawing.Size(53, 22);
 			this.m_button_close.Text = "Close";
 			this.m_button_close.Click += new System.EventHandler(this.m_button_close_Click);
 			// 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DateTimePickerControl;
 namespace PocketAlarm
 {
 	/// <summary>
@@ -437,6 +436,7 @@ namespace PocketAlarm
 			// 
 			// EditAlarm
 			// 
+			this.Menu = this.mainMenu1;
 			this.ClientSize = new System.Drawing.Size(234, 270);
 			this.ControlBox = false;
 			this.Controls.Add(this.m_checkBox_Repeat);
@@ -468,7 +468,6 @@ namespace PocketAlarm
 			this.Controls.Add(this.m_textBox_description);
 			this.Controls.Add(this.label1);
 			this.MaximizeBox = false;
-			this.Menu = this.mainMenu1;
 			this.MinimizeBox = false;
 			this.Text = "Edit Alarm";
 		}

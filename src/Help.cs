@@ -85,14 +85,14 @@ namespace PocketAlarm
 			// button_OK
 			// 
 			this.m_button_OK.Location = new System.Drawing.Point( 3, 273 );
-			this.m_button_OK.Size = new System.Drawing.Size( 94, 20 );
+			this.m_button_OK.Size = new System.Drawing.Size( 94, 22 );
 			this.m_button_OK.Text = "OK";
 			this.m_button_OK.Click += new System.EventHandler( this.OnOK );
 			// 
 			// button_About
 			// 
 			this.m_button_About.Location = new System.Drawing.Point( 139, 272 );
-			this.m_button_About.Size = new System.Drawing.Size( 94, 20 );
+			this.m_button_About.Size = new System.Drawing.Size( 94, 22 );
 			this.m_button_About.Text = "About";
 			this.m_button_About.Click += new System.EventHandler( this.OnAbout );
 			// 

@@ -18,6 +18,9 @@ namespace PocketAlarm
 		//Splash Screen
 		private static SplashForm m_SplashForm = null;
 
+		// Set once the splash thread has drawn the splash and is waiting for messages.
+		private static ManualResetEvent m_SplashDrawn = new ManualResetEvent(false);
+
         private static bool m_bDisableSplash = false;
 
 		//Splash killer timer
@@ -30,11 +33,11 @@ namespace PocketAlarm
 		public static bool m_bAboutOpened = false;
 
 		/// <summary>
-		/// CodeBase gives the executable's path; the trailing backslash lets file names be appended
+		/// The folder of the executable's file; the trailing backslash lets file names be appended
 		/// directly.
 		/// </summary>
 		public static string m_strExecutableFolder = 
-            Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + @"\";
+            Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\";
 
 		//--------------------analog clock----------------------------------
 
@@ -87,6 +90,30 @@ namespace PocketAlarm
 
 		public static void StartSplash()
 		{
+			if (m_bDisableSplash)
+			{
+				m_SplashDrawn.Set();
+				return;
+			}
+
+			// The splash form runs its own message loop on this thread, which CloseSplash's Invoke
+			// reaches. Mono draws safely on one thread at a time, so the main window waits until
+			// this loop has drawn the splash and gone idle.
+			m_SplashForm = new SplashForm();
+			m_SplashForm.Paint += new PaintEventHandler(__OnSplashPaint);
+			Application.Run(m_SplashForm);
+		}
+
+		private static void __OnSplashPaint(object sender, PaintEventArgs e)
+		{
+			Application.Idle -= new EventHandler(__OnSplashIdle);
+			Application.Idle += new EventHandler(__OnSplashIdle);
+		}
+
+		private static void __OnSplashIdle(object sender, EventArgs e)
+		{
+			Application.Idle -= new EventHandler(__OnSplashIdle);
+			m_SplashDrawn.Set();
 		}
 
 		private void CloseSplash()
@@ -119,6 +146,55 @@ namespace PocketAlarm
 
 		private System.Windows.Forms.Label m_label_alarm_name;
 		private System.Windows.Forms.Button m_button_HourlySound;
+
+		public MainForm()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+
+			m_Alarms = new ArrayList();
+			LoadAlarms();
+			_EnumWavFiles();
+
+			m_OptionsFile = new ScreenOptionsFile();
+
+			// The analog clock takes the space the hidden digital labels leave.
+			m_AnalogClockControl = new AnalogClock(new Rectangle(40, 30, 140, 140));
+			m_Graphics = CreateGraphics();
+
+			m_nOldVolume = _KM_._Sound_.GetVolume();
+			m_bFirstTimeEntering = true;
+			_SetNeededControls();
+
+			__CreateRegKeys(Assembly.GetExecutingAssembly().Location);
+
+			m_TimerScreenUpdate = new System.Windows.Forms.Timer();
+			m_TimerScreenUpdate.Interval = 1000;
+			m_TimerScreenUpdate.Tick += new EventHandler(__OnTimerScreenUpdate);
+			m_TimerScreenUpdate.Enabled = true;
+
+			m_TimerAlarmsCheck = new System.Windows.Forms.Timer();
+			m_TimerAlarmsCheck.Interval = 1000;
+			m_TimerAlarmsCheck.Tick += new EventHandler(__OnTimerAlarmsCheck);
+			m_TimerAlarmsCheck.Enabled = true;
+
+			m_SplashKillTimer = new System.Windows.Forms.Timer();
+			m_SplashKillTimer.Interval = 3000;
+			m_SplashKillTimer.Tick += new EventHandler(__SplashKill);
+			m_SplashKillTimer.Enabled = true;
+		}
+
+		/// <summary>
+		/// Gives the moment in dt and returns true when it is already past.
+		/// </summary>
+		private bool OldTime(int nYear, int nMonth, int nDay, int nHour, int nMinute, int nSecond,
+			out System.DateTime dt)
+		{
+			dt = new System.DateTime(nYear, nMonth, nDay, nHour, nMinute, nSecond);
+			return dt < System.DateTime.Now;
+		}
 
 		private void _SetNeededControls()
 		{
@@ -644,7 +720,7 @@ namespace PocketAlarm
 			// 
 			// m_button_HourlySound
 			// 
-			this.m_button_HourlySound.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular);
+			this.m_button_HourlySound.Font = new System.Drawing.Font("Microsoft Sans Serif", 7F, System.Drawing.FontStyle.Regular);
 			this.m_button_HourlySound.Location = new System.Drawing.Point(0, 249);
 			this.m_button_HourlySound.Size = new System.Drawing.Size(96, 22);
 			this.m_button_HourlySound.Text = "Hourly sound off";
@@ -685,6 +761,7 @@ namespace PocketAlarm
 			// MainForm
 			// 
 			this.BackColor = System.Drawing.Color.Black;
+			this.ForeColor = System.Drawing.Color.White;
 			this.ClientSize = new System.Drawing.Size(240, 295);
 			this.Controls.Add(this.m_label_alarm_name);
 			this.Controls.Add(this.m_button_Help);
@@ -825,8 +902,12 @@ namespace PocketAlarm
 		{
 			int alarmsNumber = m_Alarms.Count;
 
+			// With no alarm left the file goes too, so a deleted alarm is not read back at start.
 			if (alarmsNumber <= 0)
+			{
+				File.Delete(m_strExecutableFolder + "alarms.ala");
 				return true;
+			}
             alarmsNumber = 1;
 			try
 			{
@@ -952,7 +1033,9 @@ namespace PocketAlarm
 		{
 			//Start splash screen
 			Thread splashThread = new Thread(new ThreadStart(MainForm.StartSplash));
+			m_SplashDrawn.Reset();
 			splashThread.Start();
+			m_SplashDrawn.WaitOne();
 		}
 
 
@@ -962,7 +1045,7 @@ namespace PocketAlarm
 			CloseSplash();
 		}
 
-		private void OnPaint(object sender, PaintEventArgs e)
+		protected override void OnPaint(PaintEventArgs e)
 		{
 			// Painting is skipped while the splash form exists so the main form does not draw over
 			// it.

@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using PocketAlarm;
+using Xunit;
+
+public class TrialTests : TestBase
+{
+	static string Recorded()
+	{
+		string value = null;
+		return PocketAlarm.Registry.GetStringValue(PocketAlarm.Registry.HKCR, "CLSID", "CLSID2", ref value) == 0 ? value : null;
+	}
+
+	static bool Blocked()
+	{
+		string value = null;
+		return PocketAlarm.Registry.GetStringValue(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault", "UserDefValue", ref value) == 0;
+	}
+
+	/// <summary>
+	/// Runs the program's message loop with a main window until the program ends it; gives the
+	/// messages it showed, or null when it was still running after a few seconds.
+	/// </summary>
+	static ArrayList RunUntilExit()
+	{
+		ArrayList messages = WhenMessage();
+		bool ended = true;
+		System.Windows.Forms.Timer limit = new System.Windows.Forms.Timer();
+		limit.Interval = 5000;
+		limit.Tick += delegate { ended = false; Application.ExitThread(); };
+		limit.Start();
+		using (MainForm main = new MainForm())
+			Application.Run();
+		limit.Dispose();
+		return ended ? messages : null;
+	}
+
+	[Fact]
+	public void FirstRunRecordsItsTimeAndRuns()
+	{
+		Assert.Null(Recorded());
+		using (MainForm main = new MainForm())
+		{
+			main.__CallBackAlarmsCheck();
+			Assert.Equal("No alarms set", Text(main, "m_label_NextAlarm"));
+		}
+		long recorded = Convert.ToInt64(Convert.ToString(Convert.ToInt64(Recorded(), 16), 10));
+		Assert.InRange(recorded, long.Parse(DateTime.Now.AddMinutes(-1).ToString("yyyyMMddHHmmss")),
+			long.Parse(DateTime.Now.ToString("yyyyMMddHHmmss")));
+		Assert.False(Blocked());
+	}
+
+	[Fact]
+	public void SixDaysAfterTheFirstRunTheProgramBlocksItselfAndEnds()
+	{
+		string sixDaysAgo = Convert.ToString(long.Parse(DateTime.Now.AddDays(-6).ToString("yyyyMMddHHmmss")), 16);
+		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "CLSID", "CLSID2", sixDaysAgo);
+
+		Assert.Equal(new[] { "Demo version is limited to 5 days use!" }, RunUntilExit().ToArray());
+		Assert.True(Blocked());
+	}
+
+	[Fact]
+	public void BlockValueEndsTheProgramWhateverTheRecordedTime()
+	{
+		PocketAlarm.Registry.CreateKey(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault");
+		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault", "UserDefValue", "0");
+
+		Assert.Equal(new[] { "Demo version is limited to 5 days use!" }, RunUntilExit().ToArray());
+		Assert.Null(Recorded());
+	}
+}
