@@ -116,7 +116,7 @@ public class AlarmCheckTests : TestBase
 		DateTime now = FreshMinute();
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			MainForm.m_Alarms.Add(Alarm(alarmType.Everyday, now, now, now));
 			main.__CallBackAlarmsCheck();
 
@@ -139,7 +139,7 @@ public class AlarmCheckTests : TestBase
 	{
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			Click(main, "Hourly sound off");
 			Assert.Equal("Hourly sound on", Field<Button>(main, "m_button_HourlySound").Text);
 			Click(main, "Hourly sound on");

@@ -43,7 +43,7 @@ public class AlarmsListTests : TestBase
 		DateTime now = FreshMinute();
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			InAlarmsList(main, delegate(Form list, ListView rows)
 			{
 				InEditAlarm(list, "Add", delegate(Form edit)
@@ -106,7 +106,7 @@ public class AlarmsListTests : TestBase
 	{
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			InAlarmsList(main, delegate(Form list, ListView rows)
 			{
 				ArrayList messages = WhenMessage();
@@ -153,7 +153,7 @@ public class AlarmsListTests : TestBase
 		_KM_._Sound_.SetVolume(0xFFFF);
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			InAlarmsList(main, delegate(Form list, ListView rows)
 			{
 				InEditAlarm(list, "Add", delegate(Form edit)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -107,6 +108,17 @@ public class TestBase : IDisposable
 			f.Close();
 		});
 		return messages;
+	}
+
+	/// <summary>
+	/// Shows the main window as the program starts it and waits until the splash has closed, so
+	/// that the splash thread has nothing left to draw while the test draws.
+	/// </summary>
+	public static void ShowAfterSplash(MainForm main)
+	{
+		main.Show();
+		for (int i = 0; i < 50 && Application.OpenForms.Cast<Form>().Any(f => f is SplashForm); i++)
+			Pump(100);
 	}
 
 	public static void Pump(int milliseconds)

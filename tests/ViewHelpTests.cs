@@ -21,7 +21,7 @@ public class ViewHelpTests : TestBase
 	{
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			Assert.True(Field<Label>(main, "m_label_HoursMinutes").Visible);
 
 			ChooseInView(main, "Classic clock");
@@ -33,7 +33,7 @@ public class ViewHelpTests : TestBase
 		Assert.False(new ScreenOptionsFile().m_bDigitalClock);
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			Assert.True(Field<Label>(main, "m_label_AMPM").Visible);
 
 			ChooseInView(main, "Digital clock");
@@ -49,7 +49,7 @@ public class ViewHelpTests : TestBase
 		bool aboutSeen = false;
 		using (MainForm main = new MainForm())
 		{
-			main.Show();
+			ShowAfterSplash(main);
 			WhenShown("Help", delegate(Form help)
 			{
 				Assert.StartsWith("Pocket Alarm", Field<TextBox>(help, "textBox1").Text);
