@@ -116,12 +116,11 @@ public class AlarmCheckTests : TestBase
 		DateTime now = FreshMinute();
 		using (MainForm main = new MainForm())
 		{
-			ShowAfterSplash(main);
 			MainForm.m_Alarms.Add(Alarm(alarmType.Everyday, now, now, now));
 			main.__CallBackAlarmsCheck();
 
 			// bell.wav lasts a second: a looping sound goes on past it.
-			Pump(1500);
+			ShowAfterSplash(main);
 			long length = new FileInfo(SoundFile).Length;
 			Pump(1200);
 			Assert.True(new FileInfo(SoundFile).Length > length);
