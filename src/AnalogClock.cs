@@ -10,6 +10,8 @@ namespace PocketAlarm
 	public class AnalogClock
 	{
 		private Rectangle m_rectFace;
+		private Pen m_penHour = new Pen(Color.Yellow, 4);
+		private Pen m_penMinute = new Pen(Color.Yellow, 2);
 
 		public AnalogClock(Rectangle rectFace)
 		{
@@ -27,8 +29,8 @@ namespace PocketAlarm
 			for (int i = 0; i < 12; i++)
 				_DrawLine(graphics, Pens.Yellow, i * 30, 0.85, 1.0);
 
-			_DrawLine(graphics, new Pen(Color.Yellow, 4), (now.Hour % 12 + now.Minute / 60.0) * 30, 0, 0.5);
-			_DrawLine(graphics, new Pen(Color.Yellow, 2), (now.Minute + now.Second / 60.0) * 6, 0, 0.8);
+			_DrawLine(graphics, m_penHour, (now.Hour % 12 + now.Minute / 60.0) * 30, 0, 0.5);
+			_DrawLine(graphics, m_penMinute, (now.Minute + now.Second / 60.0) * 6, 0, 0.8);
 			_DrawLine(graphics, Pens.Lime, now.Second * 6, 0, 0.9);
 		}
 
