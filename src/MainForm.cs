@@ -1247,6 +1247,10 @@ namespace PocketAlarm
                 MessageBoxDefaultButton.Button1
                 );
 
+            // The splash is closed before Application.Exit, which holds the list of open forms
+            // while it closes them; the splash thread needs that list to close its own form.
+            CloseSplash();
+
             // Application.Exit is reached only after the timers are stopped, so no alarm check
             // runs behind the message box.
             Application.Exit();

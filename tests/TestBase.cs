@@ -97,7 +97,9 @@ public class TestBase : IDisposable
 	}
 
 	/// <summary>
-	/// Closes the next message box; the returned list then holds its text.
+	/// Closes the next message box with its OK button; the returned list then holds its text.
+	/// Close() alone is refused while another modal window has the focus, as the Alarms List has
+	/// once an alarm has raised it.
 	/// </summary>
 	public static ArrayList WhenMessage()
 	{
@@ -105,7 +107,7 @@ public class TestBase : IDisposable
 		When(f => f.GetType().Name == "MessageBoxForm", delegate(Form f)
 		{
 			messages.Add(Field<string>(f, "msgbox_text"));
-			f.Close();
+			Click(f, "OK");
 		});
 		return messages;
 	}

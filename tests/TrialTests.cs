@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using PocketAlarm;
 using Xunit;
@@ -19,21 +20,28 @@ public class TrialTests : TestBase
 	}
 
 	/// <summary>
-	/// Runs the program's message loop with a main window until the program ends it; gives the
-	/// messages it showed, or null when it was still running after a few seconds.
+	/// Runs the program as Main does until it ends itself; gives the text of each message it
+	/// showed, closed at once, and whether the splash was still shown then; or null when it was
+	/// still running after a few seconds.
 	/// </summary>
 	static ArrayList RunUntilExit()
 	{
-		ArrayList messages = WhenMessage();
+		ArrayList shown = new ArrayList();
+		When(f => f.GetType().Name == "MessageBoxForm", delegate(Form f)
+		{
+			shown.Add(Field<string>(f, "msgbox_text"));
+			shown.Add(Application.OpenForms.OfType<SplashForm>().Any());
+			Click(f, "OK");
+		});
 		bool ended = true;
 		System.Windows.Forms.Timer limit = new System.Windows.Forms.Timer();
 		limit.Interval = 5000;
 		limit.Tick += delegate { ended = false; Application.ExitThread(); };
 		limit.Start();
 		using (MainForm main = new MainForm())
-			Application.Run();
+			Application.Run(main);
 		limit.Dispose();
-		return ended ? messages : null;
+		return ended ? shown : null;
 	}
 
 	[Fact]
@@ -57,7 +65,7 @@ public class TrialTests : TestBase
 		string sixDaysAgo = Convert.ToString(long.Parse(DateTime.Now.AddDays(-6).ToString("yyyyMMddHHmmss")), 16);
 		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "CLSID", "CLSID2", sixDaysAgo);
 
-		Assert.Equal(new[] { "Demo version is limited to 5 days use!" }, RunUntilExit().ToArray());
+		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", true }, RunUntilExit().ToArray());
 		Assert.True(Blocked());
 	}
 
@@ -67,7 +75,7 @@ public class TrialTests : TestBase
 		PocketAlarm.Registry.CreateKey(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault");
 		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault", "UserDefValue", "0");
 
-		Assert.Equal(new[] { "Demo version is limited to 5 days use!" }, RunUntilExit().ToArray());
+		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", true }, RunUntilExit().ToArray());
 		Assert.Null(Recorded());
 	}
 }
