@@ -26,6 +26,9 @@ public class TrialTests : TestBase
 	/// </summary>
 	static ArrayList RunUntilExit()
 	{
+		// The splash timer of a window that an earlier test made runs on for three seconds, and
+		// would close this run's splash.
+		Pump(3000);
 		ArrayList shown = new ArrayList();
 		When(f => f.GetType().Name == "MessageBoxForm", delegate(Form f)
 		{
