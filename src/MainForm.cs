@@ -1239,6 +1239,10 @@ namespace PocketAlarm
             m_TimerScreenUpdate.Enabled = false;
             m_TimerAlarmsCheck.Enabled = false;
 
+            // The splash is closed before the message shows: while a modal window is open Mono
+            // disables the other forms, and a disabled splash ignores its Close.
+            CloseSplash();
+
             MessageBox.Show(
                 "Demo version is limited to 5 days use!",
                 "Pocket Alarm 1.1 DEMO",
@@ -1246,10 +1250,6 @@ namespace PocketAlarm
                 MessageBoxIcon.Exclamation,
                 MessageBoxDefaultButton.Button1
                 );
-
-            // The splash is closed before Application.Exit, which holds the list of open forms
-            // while it closes them; the splash thread needs that list to close its own form.
-            CloseSplash();
 
             // Application.Exit is reached only after the timers are stopped, so no alarm check
             // runs behind the message box.

@@ -68,7 +68,7 @@ public class TrialTests : TestBase
 		string sixDaysAgo = Convert.ToString(long.Parse(DateTime.Now.AddDays(-6).ToString("yyyyMMddHHmmss")), 16);
 		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "CLSID", "CLSID2", sixDaysAgo);
 
-		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", true }, RunUntilExit().ToArray());
+		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", false }, RunUntilExit().ToArray());
 		Assert.True(Blocked());
 	}
 
@@ -78,7 +78,7 @@ public class TrialTests : TestBase
 		PocketAlarm.Registry.CreateKey(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault");
 		PocketAlarm.Registry.CreateValueString(PocketAlarm.Registry.HKCR, "ActiveSync\\UserDefault", "UserDefValue", "0");
 
-		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", true }, RunUntilExit().ToArray());
+		Assert.Equal(new object[] { "Demo version is limited to 5 days use!", false }, RunUntilExit().ToArray());
 		Assert.Null(Recorded());
 	}
 }
