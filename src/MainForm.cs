@@ -98,9 +98,9 @@ namespace PocketAlarm
 
 			// The splash form runs its own message loop on this thread, which CloseSplash's Invoke
 			// reaches. Mono draws safely on one thread at a time, so the main window waits until
-			// this loop has drawn the splash and gone idle.
+			// this loop has drawn the splash's label, the last of it to paint, and gone idle.
 			m_SplashForm = new SplashForm();
-			m_SplashForm.Paint += new PaintEventHandler(__OnSplashPaint);
+			m_SplashForm.Controls[0].Paint += new PaintEventHandler(__OnSplashPaint);
 			Application.Run(m_SplashForm);
 		}
 
