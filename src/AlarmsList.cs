@@ -254,13 +254,14 @@ namespace PocketAlarm
 			EditAlarm dlg = new EditAlarm( ref pAlarm, false );
 			if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK )
 			{
-				MainForm.m_bEditAlarmOpened = false;
 				// The selected slot is replaced in place, so the alarm keeps its position and its
 				// row index.
 				MainForm.m_Alarms[nIndex] = dlg.m_AlarmInfo;
 				FillList();
 				MainForm.SaveAlarms();				
 			}
+			// Cleared whichever way Edit Alarm was closed.
+			MainForm.m_bEditAlarmOpened = false;
 		}
 
 		private void OnAddClick(object sender, System.EventArgs e)
@@ -278,11 +279,11 @@ namespace PocketAlarm
 			EditAlarm dlg = new EditAlarm( ref pAlarm, true );
 			if( dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK )
 			{
-				MainForm.m_bEditAlarmOpened = false;
 				MainForm.m_Alarms.Add(dlg.m_AlarmInfo);
 				FillList();
 				MainForm.SaveAlarms();
 			}
+			MainForm.m_bEditAlarmOpened = false;
 		}
 
 		private void OnDeleteClick(object sender, System.EventArgs e)

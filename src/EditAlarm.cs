@@ -104,7 +104,7 @@ namespace PocketAlarm
 				m_pickerEnd.Value = tmpDateEnd;
 
 				// IndexOf returns -1 when the stored melody is no longer in the wav list, so no
-				// melody is selected. OK then stores a null melody name.
+				// melody is selected. OK then stores an empty melody name.
 				int nCount=(int)m_comboBox_melody.Items.IndexOf(tmpAlarm.m_strMelodyName);
 				m_comboBox_melody.SelectedIndex=nCount;
 				m_trackBar_volume.Value			= tmpAlarm.m_nVolume;
@@ -133,8 +133,9 @@ namespace PocketAlarm
 				m_pickerEnd.Value= DateTime.Now;
 
 				// Index 0 requires at least one wav file in MainForm.m_WavFiles. With an empty
-				// list this assignment throws.
-				m_comboBox_melody.SelectedIndex=0;
+				// list no melody is selected.
+				if(m_comboBox_melody.Items.Count>0)
+					m_comboBox_melody.SelectedIndex=0;
 				// The trackbar runs 0..100, so 100 means full volume.
 				m_trackBar_volume.Value			= 100;
 				m_checkBox_Active.Checked		= true;
@@ -535,7 +536,7 @@ namespace PocketAlarm
 			// imported before.
 			m_AlarmInfo.m_bImported= false;
 
-			m_AlarmInfo.m_strMelodyName	= m_comboBox_melody.SelectedItem as string;
+			m_AlarmInfo.m_strMelodyName	= Convert.ToString(m_comboBox_melody.SelectedItem);
 			m_AlarmInfo.m_nVolume				= m_trackBar_volume.Value;
 			m_AlarmInfo.m_bActive				= m_checkBox_Active.Checked;
 			m_AlarmInfo.m_bRepeat				= m_checkBox_Repeat.Checked;

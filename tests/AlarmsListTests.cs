@@ -11,9 +11,16 @@ public class AlarmsListTests : TestBase
 	{
 		WhenShown("Alarms List", delegate(Form list)
 		{
-			Assert.True(MainForm.m_bAlarmsListOpened);
-			act(list, Field<ListView>(list, "listView1"));
-			Click(list, "Close");
+			try
+			{
+				Assert.True(MainForm.m_bAlarmsListOpened);
+				act(list, Field<ListView>(list, "listView1"));
+			}
+			finally
+			{
+				// Closed even when a check fails, so that no later test finds this list.
+				Click(list, "Close");
+			}
 		});
 		Click(main, "Alarms");
 	}
@@ -143,8 +150,38 @@ public class AlarmsListTests : TestBase
 				Click(list, "Add");
 				Assert.Equal(new[] { "Demo version allows only one alarm!" }, messages.ToArray());
 				Assert.Single(rows.Items);
+
+				InEditAlarm(list, "Edit", delegate(Form edit)
+				{
+					Assert.True(MainForm.m_bEditAlarmOpened);
+					Field<MenuItem>(edit, "menuItem2").PerformClick();
+				});
+				Assert.False(MainForm.m_bEditAlarmOpened);
 			});
 		}
+	}
+
+	[Fact]
+	public void AlarmWithNoWaveFilesIsAddedAndSaved()
+	{
+		using (MainForm main = new MainForm())
+		{
+			ShowAfterSplash(main);
+			MainForm.m_WavFiles = new ArrayList();
+			InAlarmsList(main, delegate(Form list, ListView rows)
+			{
+				InEditAlarm(list, "Add", delegate(Form edit)
+				{
+					Assert.Null(Field<ComboBox>(edit, "m_comboBox_melody").SelectedItem);
+					OK(edit);
+					// Checked before the list saves it, as a failed save waits in a message box.
+					structAlarm added = ((EditAlarm) edit).m_AlarmInfo;
+					Assert.Equal("", added.m_strMelodyName);
+				});
+				Assert.Single(rows.Items);
+			});
+		}
+		Assert.Equal("", ReadBack().m_strMelodyName);
 	}
 
 	[Fact]
@@ -166,6 +203,7 @@ public class AlarmsListTests : TestBase
 
 					Field<MenuItem>(edit, "menuItem2").PerformClick();
 				});
+				Assert.False(MainForm.m_bEditAlarmOpened);
 				Assert.Empty(rows.Items);
 			});
 		}
