@@ -139,6 +139,7 @@ namespace PocketAlarm
 			
 			About aboutDlg = new About();
 			aboutDlg.ShowDialog();
+			aboutDlg.Dispose();
 			
 			// Cleared after ShowDialog returns, so the flag is reset whichever way the About box
 			// was closed.

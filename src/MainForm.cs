@@ -260,15 +260,15 @@ namespace PocketAlarm
 			
 			m_bFirstTimeEntering = false;
 
+			if ((current_time.Minute == 0) && (m_bHourlySound))
+				_PlayHourlySound();
+
 			if (m_Alarms.Count == 0)
 			{
 				m_label_NextAlarm.Text = "No alarms set";
 				m_label_alarm_name.Text = "";
 				return;
 			}
-
-			if ((current_time.Minute == 0) && (m_bHourlySound))
-				_PlayHourlySound();
 
 			// Year 3000 works as a sentinel later than any real alarm; if nothing replaces it, it
 			// stays the value compared against m_NextAlarm.
@@ -427,6 +427,18 @@ namespace PocketAlarm
 								alarmDT1 = alarmDT1.AddDays(1);
 							}
 
+							// Before the period begins, the next occurrence is counted from its
+							// begin date.
+							System.DateTime beginDT1 = new System.DateTime(
+								(int) alarm.m_nYearB,
+								(int) alarm.m_nMonthB,
+								(int) alarm.m_nDayB,
+								(int) alarm.m_nHour,
+								(int) alarm.m_nMinute,
+								0);
+							if (alarmDT1 < beginDT1)
+								alarmDT1 = beginDT1;
+
 							bool error1 = false;
 							
 							int addDay1 = FirstEnabledDay(alarm,alarmDT1,ref error1);
@@ -461,7 +473,7 @@ namespace PocketAlarm
 				}
 			}
 
-			if (!found_alarm)
+			if (!found_alarm || (min_alarm_time.Year == 3000))
 			{
 				m_label_NextAlarm.Text = "No active alarms";
 				m_label_alarm_name.Text = "";
@@ -838,13 +850,14 @@ namespace PocketAlarm
 
 		public static bool LoadAlarms()
 		{
+			FileStream f = null;
 			try
 			{
 				string path = m_strExecutableFolder + "alarms.ala";
 				if (!File.Exists(path))
 					return true;
 
-				FileStream f = new FileStream(path, FileMode.Open,
+				f = new FileStream(path, FileMode.Open,
 					FileAccess.Read );
 				BinaryReader r = new BinaryReader(f);
 
@@ -890,6 +903,9 @@ namespace PocketAlarm
 			}
 			catch(Exception ex)
 			{
+				// A file that breaks off partway is closed here, as the reads above stop short.
+				if (f != null)
+					f.Close();
 				MessageBox.Show(ex.ToString());
 				return false;
 			}
